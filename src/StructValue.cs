@@ -82,10 +82,9 @@ namespace BelneVel.KRLDom
     {
       StringBuilder b = new StringBuilder();
 
-      // An untyped struct writes no opening brace but still writes the closing one.
+      b.Append('{');
       if (KRLType != String.Empty)
       {
-        b.Append('{');
         b.Append(KRLType);
         b.Append(": ");
       }
@@ -111,9 +110,9 @@ namespace BelneVel.KRLDom
     {
       StringBuilder b = new StringBuilder();
 
+      b.Append('{');
       if (KRLType != String.Empty)
       {
-        b.Append('{');
         b.Append(KRLType);
         b.Append(": ");
       }

@@ -102,5 +102,17 @@ namespace BelneVel.KRLDom.Tests
       Assert.Equal("1\r\n2\r\n", ADSParser.Parse("1 2").ToString());
     }
 
+    [Fact]
+    public void WritesAnUntypedStructWithBothBraces()
+    {
+      ADSValue untyped = ADSParser.Parse("{X 1, Y 2}");
+      Assert.Equal("{\r\nX 1,\r\nY 2\r\n}", untyped.ToString());
+      string written = untyped.ToADSString();
+      Assert.Equal("{X 1, Y 2}", written);
+      StructValue back = (StructValue)ADSParser.Parse(written);
+      Assert.Equal(String.Empty, back.KRLType);
+      Assert.Equal(1, back["X"].Value);
+      Assert.Equal(2, back["Y"].Value);
+    }
   }
 }
