@@ -48,9 +48,8 @@ namespace BelneVel.KRLDom
 
     public override string ToADSString()
     {
-      // Concat turns a null value into an empty string, giving "name " for a variable with no
-      // value.
-      return String.Concat(_name, " ", _value);
+      // A variable with no value gives "name ".
+      return String.Concat(_name, " ", _value == null ? null : _value.ToADSString());
     }
   }
 }

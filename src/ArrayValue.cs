@@ -121,9 +121,7 @@ namespace BelneVel.KRLDom
       
       foreach(ADSValue item in this.InnerList)
       {
-        // Uses ToString rather than ToADSString, so reals use the "G" format and nested structs
-        // include line breaks.
-        b.Append(item.ToString());
+        b.Append(item.ToADSString());
         b.Append(" ");  
       }
       return b.ToString();
@@ -282,7 +280,7 @@ namespace BelneVel.KRLDom
       }
       object temp = this.InnerList[index];
       // The element being removed is validated too, which throws only if a null got in through the
-      // typed indexer.
+      // list that Value returns.
       OnValidate(temp);
       OnRemove(index, temp);
       this.InnerList.RemoveAt(index);
@@ -459,9 +457,13 @@ namespace BelneVel.KRLDom
       }
       set
       {
-        // Writes straight to the inner list, skipping the null check, the hooks and the KRL type
-        // check.
-        this.InnerList[index] = value;
+        // Like Add, takes only the element type of the array; IList runs the null check and the
+        // hooks.
+        if (value != null && value.KRLType != _elementType)
+        {
+          throw new ArgumentException("Invalid ADSValue Type");
+        }
+        this.List[index] = value;
       }
     }
 

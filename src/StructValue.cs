@@ -127,8 +127,7 @@ namespace BelneVel.KRLDom
         {
           b.Append(", ");
         }
-        // Each field is written with ToString, so nested values use the display format.
-        b.Append(var.ToString());
+        b.Append(var.ToADSString());
       }
       b.Append("}");
       return b.ToString();

@@ -129,11 +129,13 @@ namespace BelneVel.KRLDom.Parser
         // ist die Struktur typisiert. Den Typ animmt die Struktur dann aus der ID.
         if (input.CanGet(2))
         {
-          // A struct whose first token is not an identifier yields null, even when that token is
-          // the closing brace.
+          // A struct whose first token is neither an identifier nor the closing brace yields null.
           if (input.CurrentToken.Rule.Name != "ID")
           {
-            return null;
+            if (input.CurrentToken.Rule.Name != "SEP_RCurly")
+            {
+              return null;
+            }
           }
           else
           {
@@ -249,10 +251,12 @@ namespace BelneVel.KRLDom.Parser
           // Top-level values get no parent variable.
           ADSValue t = ValueFactory.Parse(input, null);
           
-          if (destType == null)
+          if (t == null)
           {
-            // A null result here throws NullReferenceException, so any token that does not start a
-            // value aborts the parse.
+            // A token that does not start a value, such as a comma, is skipped.
+            input.Consume(1);
+          }else if (destType == null)
+          {
             destType = t.GetType();            
           }else{
             if (destType != t.GetType())

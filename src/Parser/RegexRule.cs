@@ -15,11 +15,9 @@ namespace BelneVel.KRLDom.Parser
       _pattern = pattern;
       _regex = new Regex(_pattern);
     }
-    /// <summary>
-    /// This overload leaves Name null.
-    /// </summary>
     internal RegexRule(string name, Regex regex)
     {
+      _name = name;
       _pattern = regex.ToString();
       _regex = regex;
     }

@@ -67,6 +67,10 @@ namespace BelneVel.KRLDom.Tests
       Assert.Equal(String.Empty, inner.KRLType);
       Assert.Same(fields[2], inner.Parent);
       Assert.Equal(1, inner["A"].Value);
+
+      StructValue withEmpty = (StructValue)ADSParser.Parse("{POS: E {}, X 1}");
+      Assert.Empty(((StructValue)withEmpty["E"]).Fields);
+      Assert.Equal(1, withEmpty["X"].Value);
     }
 
     [Fact]
@@ -76,6 +80,7 @@ namespace BelneVel.KRLDom.Tests
       Assert.Equal("ENUM", a.KRLType);
       Assert.Equal(3, a.Count);
       Assert.Equal("#C", a[2].Value);
+      Assert.Equal("1 2 3 ", ADSParser.Parse("1, 2, 3").ToADSString());
     }
 
     [Fact]
@@ -91,7 +96,8 @@ namespace BelneVel.KRLDom.Tests
     {
       string[] texts = {
         "42", "-1.5", "NaN", "\"ab\"", "'B101'", "#ON", "TRUE",
-        "{POS: X 1.5, Y -2, S \"ab\", B TRUE}", "1 2 3 "
+        "{POS: X 1.5, Y -2, S \"ab\", B TRUE}", "1 2 3 ",
+        "{POS: X 1.5, INNER {A 1}}", "{X 1} {X 2} "
       };
       foreach (string text in texts)
       {
