@@ -1,7 +1,3 @@
-using BelneVel.KRLDom;
-using BelneVel.KRLDom.Parser;
-
-
 namespace BelneVel.KRLDom
 {
   /// <summary>

@@ -22,7 +22,7 @@ namespace BelneVel.KRLDom
     
     public string Name {
       get {
-        return (string)_name;
+        return _name;
       }
     }
     

@@ -542,7 +542,7 @@ namespace BelneVel.KRLDom
     /// <exception cref="InvalidCastException">The type of the source <see cref="ArrayValue"/> cannot be cast automatically to the type of the destination array.</exception>
     public void CopyTo(ADSValue[] array, int index)
     {
-      this.List.CopyTo((Array)(array), index);
+      this.List.CopyTo(array, index);
     }
     /// <summary>
     /// Searches for the specified <see cref="ADSValue"/> and returns the zero-based index of the first 
@@ -600,14 +600,11 @@ namespace BelneVel.KRLDom
     {
       private IEnumerator baseEnumerator;
 
-      private IEnumerable temp;
-
       public ADSValueEnumerator(ArrayValue mappings)
       {
         // Enumerates the inner list, so changing the array during enumeration makes MoveNext
         // throw.
-        this.temp = ((IEnumerable)(mappings));
-        this.baseEnumerator = temp.GetEnumerator();
+        this.baseEnumerator = ((IEnumerable)mappings).GetEnumerator();
       }
 
       public ADSValue Current

@@ -70,8 +70,7 @@ namespace BelneVel.KRLDom.Parser
 
     private RegexRule GetTokenRule(int index)
     {
-      RegexRule result = (RegexRule)(_tokenRules[index]);
-      return result;
+      return (RegexRule)(_tokenRules[index]);
     }
 
     private int GetTokenNum(Match match)
@@ -97,7 +96,7 @@ namespace BelneVel.KRLDom.Parser
     private void Compile()
     {
       bool isFirst = true;
-      StringBuilder patternBuilder = new System.Text.StringBuilder();
+      StringBuilder patternBuilder = new StringBuilder();
       // Match continuously from the last match.
 
       patternBuilder.Append(@"\G");

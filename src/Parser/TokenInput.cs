@@ -37,8 +37,7 @@ namespace BelneVel.KRLDom.Parser
 					string sample = _input.Substring(runningIndex, Math.Min(16, _input.Length - runningIndex));
 					throw new Exception("Bad Token: " + sample);
 				}
-				bool ignore = token.Rule.Ignore;
-				if (!ignore)
+				if (!token.Rule.Ignore)
 				{
 					_tokens.Add(token);
 				}
@@ -59,14 +58,12 @@ namespace BelneVel.KRLDom.Parser
 		public RegexNode GetToken(int index)
 		{
 			// No bounds check: reading past the last token throws ArgumentOutOfRangeException.
-			RegexNode result = (RegexNode)_tokens[index];
-			return result;
+			return (RegexNode)_tokens[index];
 		}
 		public bool CanGet(int length)
 		{
 			// True when at least length tokens remain from the current position.
-			bool result = (_pos + length <= _tokens.Count);
-			return result;
+			return (_pos + length <= _tokens.Count);
 		}
 
 		public bool IsAtEndOfInput
@@ -80,16 +77,14 @@ namespace BelneVel.KRLDom.Parser
 		{
 			get
 			{
-				int result = _tokens.Count;
-				return result;
+				return _tokens.Count;
 			}
 		}
 		public int Remaining
 		{
 			get
 			{
-				int result = _tokens.Count - _pos;
-				return result;
+				return _tokens.Count - _pos;
 			}
 		}
 
