@@ -278,13 +278,13 @@ namespace BelneVel.KRLDom
       {
         throw new ArgumentOutOfRangeException("ArgumentOutOfRange_Index");
       }
-      object temp = this.InnerList[index];
+      object value = this.InnerList[index];
       // The element being removed is validated too, which throws only if a null got in through the
       // list that Value returns.
-      OnValidate(temp);
-      OnRemove(index, temp);
+      OnValidate(value);
+      OnRemove(index, value);
       this.InnerList.RemoveAt(index);
-      OnRemoveComplete(index, temp);
+      OnRemoveComplete(index, value);
     }
 
     /// <summary>
@@ -414,17 +414,17 @@ namespace BelneVel.KRLDom
           throw new ArgumentOutOfRangeException("ArgumentOutOfRange_Index");
         }
         OnValidate(value);
-        object temp = this.InnerList[index];
-        OnSet(index, temp, value);
-        // The old value is kept in temp so it can be put back if OnSetComplete throws.
+        object oldValue = this.InnerList[index];
+        OnSet(index, oldValue, value);
+        // The old value is kept so it can be put back if OnSetComplete throws.
         this.InnerList[index] = value;
         try
         {
-          OnSetComplete(index, temp, value);
+          OnSetComplete(index, oldValue, value);
         }
         catch(Exception)
         {
-          this.InnerList[index] = temp;
+          this.InnerList[index] = oldValue;
           throw;
         }
       }
@@ -600,11 +600,11 @@ namespace BelneVel.KRLDom
     {
       private IEnumerator baseEnumerator;
 
-      public ADSValueEnumerator(ArrayValue mappings)
+      public ADSValueEnumerator(ArrayValue array)
       {
         // Enumerates the inner list, so changing the array during enumeration makes MoveNext
         // throw.
-        this.baseEnumerator = ((IEnumerable)mappings).GetEnumerator();
+        this.baseEnumerator = ((IEnumerable)array).GetEnumerator();
       }
 
       public ADSValue Current

@@ -17,16 +17,16 @@ namespace BelneVel.KRLDom
     {
     	// The tokenizer guarantees the "'B...'" form, so the length minus 3 is the bit count, for
     	// example 'B101' gives 3 bits.
-    	BitArray temp = new BitArray(bitArrayString.Length - 3);
+    	BitArray bits = new BitArray(bitArrayString.Length - 3);
     	
-    	for (int i = 0;i < temp.Count;i++)
+    	for (int i = 0;i < bits.Count;i++)
     	{
     		// Bit i comes from the character after the "'B" prefix, so the first written digit
     		// becomes bit 0.
-    		temp[i] = (bitArrayString[i + 2] == '1');
+    		bits[i] = (bitArrayString[i + 2] == '1');
     	}
     	
-      _value = temp;
+      _value = bits;
     }
 		public override bool IsArray
 		{

@@ -43,8 +43,8 @@ namespace BelneVel.KRLDom
 			{
 				// An unknown name gives a null entry, and reading its Value then throws
 				// NullReferenceException.
-				ADSVariable temp = (ADSVariable)_fieldTable[name];
-				return temp.Value;
+				ADSVariable field = (ADSVariable)_fieldTable[name];
+				return field.Value;
 			}
 		}
 		

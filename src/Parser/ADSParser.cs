@@ -160,11 +160,11 @@ namespace BelneVel.KRLDom.Parser
           && pos != input.CurrentPosition)
         {
           pos = input.CurrentPosition;
-          ADSVariable temp = VariableFactory.Parse(input, result);
-          if (temp != null) 
+          ADSVariable field = VariableFactory.Parse(input, result);
+          if (field != null) 
           {
             // A duplicate field name throws ArgumentException from the Hashtable.
-            result.Add(temp);
+            result.Add(field);
           }
           // Reads CurrentToken without a bounds check, so input that ends inside a struct throws
           // when the list runs out.
@@ -241,7 +241,7 @@ namespace BelneVel.KRLDom.Parser
       public static ADSValue Parse(TokenInput input)
       {
         ADSValue result = null;
-        ArrayList temp = new ArrayList();
+        ArrayList values = new ArrayList();
         
         // Type, der alles speichern kann
         Type destType = null; 
@@ -249,33 +249,33 @@ namespace BelneVel.KRLDom.Parser
         while (!input.IsAtEndOfInput)
         {
           // Top-level values get no parent variable.
-          ADSValue t = ValueFactory.Parse(input, null);
+          ADSValue value = ValueFactory.Parse(input, null);
           
-          if (t == null)
+          if (value == null)
           {
             // A token that does not start a value, such as a comma, is skipped.
             input.Consume(1);
           }else if (destType == null)
           {
-            destType = t.GetType();            
+            destType = value.GetType();            
           }else{
-            if (destType != t.GetType())
+            if (destType != value.GetType())
               throw new ArrayTypeMismatchException(); 
           }
           
-          if (t != null)
+          if (value != null)
           {
-            temp.Add(t);
+            values.Add(value);
           }
         }
         
-        if (temp.Count > 1)
+        if (values.Count > 1)
         { 
           // ToArray with the runtime type makes a typed array, for example IntegerValue[], which
           // still casts to ADSValue[].
-          result = new ArrayValue((ADSValue[])temp.ToArray(destType), null);
-        } else if (temp.Count == 1) {
-          result = (ADSValue)temp[0];}
+          result = new ArrayValue((ADSValue[])values.ToArray(destType), null);
+        } else if (values.Count == 1) {
+          result = (ADSValue)values[0];}
         
         return result;
       }
