@@ -500,7 +500,7 @@ namespace BelneVel.KRLDom
     public void AddRange(ADSValue[] value)
     {
       // Stops at the first element of another type; the elements before it stay added.
-      for (int i = 0; (i < value.Length); i = (i + 1))
+      for (int i = 0; i < value.Length; i++)
       {
         this.Add(value[i]);
       }
@@ -514,7 +514,7 @@ namespace BelneVel.KRLDom
     {
       // Reads value.Count on each pass, so adding an array to itself never finishes and keeps
       // growing.
-      for (int i = 0; (i < value.Count); i = (i + 1))
+      for (int i = 0; i < value.Count; i++)
       {
         this.Add(value[i]);
       }

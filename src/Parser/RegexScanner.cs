@@ -76,7 +76,7 @@ namespace BelneVel.KRLDom.Parser
     private int GetTokenNum(Match match)
     {
       int result;
-      for (result = 0; result < this.TokenRuleCount; result = (result + 1))
+      for (result = 0; result < this.TokenRuleCount; result++)
       {
         // Only one alternative can succeed, because regex alternation takes the first matching
         // branch.
@@ -101,7 +101,7 @@ namespace BelneVel.KRLDom.Parser
 
       patternBuilder.Append(@"\G");
       patternBuilder.Append(@"(");
-      for (int i = 0; i < _tokenRules.Count; i = (i + 1))
+      for (int i = 0; i < _tokenRules.Count; i++)
       {
         RegexRule tokenRule = GetTokenRule(i);
         if (isFirst)
